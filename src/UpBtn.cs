@@ -58,7 +58,7 @@ public class UpBtn : MonoBehaviour {
 
 					// Diamonds are charged here once, and the unlock is stored so later gold
 					// upgrades of this type are free.
-					if(Globals.mDataCenter.ClickButton.GetComponent<cTowerBase>().isPreGold && GameManager.Instance.diamond>=60) {
+					if(Globals.mDataCenter.ClickButton.GetComponent<cTowerBase>().isPreGold && !GameManager.Instance.MallGoldTower[index] && GameManager.Instance.diamond>=60) {
 
 							GameManager.Instance.diamond-=60;
 							GameManager.Instance.SetMallGoldTower(index,true);
@@ -70,11 +70,11 @@ public class UpBtn : MonoBehaviour {
 
 					AudioManager.Play2D(AudioManager.GSJZ);
 					
-					// The level-up runs before the cost is taken off; the cost is then read again
-					// through ClickButton's root.
+					// The level-up runs before the cost is taken off; ClickButton then holds the new
+					// level, so the cost is the one read from cur before it.
 					Globals.mDataCenter.ClickButton.GetComponent<cTowerBase>().OnLevelUp();
 					
-					GameManager.Instance.mTotalMoney -= (Globals.mDataCenter.ClickButton.transform.root).gameObject.GetComponent<cCreatureBase>().soldierData.levelUpCost;
+					GameManager.Instance.mTotalMoney -= cur.soldierData.levelUpCost;
 					parent.GetComponent<UpLevelHUD>().gameController.isHaveUphud=false;
 					parent.GetComponent<UpLevelHUD>().gameController.ulHUD.SetActive(false);
 					parent.GetComponent<UpLevelHUD>().gameController.ulHUD.transform.Translate (1000,0,0);

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Google.ProtocolBuffers;
-using vs;
 
 public class cMainController : MonoBehaviour
 {

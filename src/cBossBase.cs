@@ -1,0 +1,6 @@
+/// <summary>
+/// A boss: an enemy that cMainController spawns at the centre of the field.
+/// </summary>
+public class cBossBase : cEnemyBase
+{
+}
