@@ -20,7 +20,11 @@ public static class Host
 
 	static void Print(string s) => output.WriteLine(s);
 
-	static string F(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
+	static string F(float v)
+	{
+		string s = v.ToString("0.##", CultureInfo.InvariantCulture);
+		return s == "-0" ? "0" : s;
+	}
 
 	/// <summary>Forgets the scene, for a new Build in the same process.</summary>
 	public static void Reset()
@@ -172,7 +176,7 @@ public static class Host
 		StringBuilder b = new StringBuilder();
 		GameManager gm = GameManager.Instance;
 		cMainController mc = Object.FindObjectOfType<cMainController>();
-		b.AppendLine("---- " + (mc != null ? "battle " + gm.levelName : "menu") + ", t " + F(Time.time) + " s");
+		b.AppendLine("---- " + (mc != null ? "battle " + (string.IsNullOrEmpty(gm.levelName) ? gm.OnGetCurLevelData()?.levelName : gm.levelName) : "menu") + ", t " + F(Time.time) + " s" + (Time.frameCount == 0 ? " (no frame has run yet, so no Start either)" : ""));
 		if (mc != null)
 			b.AppendLine("money " + gm.mTotalMoney + "  life " + gm.life + "  diamonds " + gm.diamond + "  stars " + gm.storedStarNum + "  " + StageStars());
 		else
@@ -251,9 +255,11 @@ public static class Host
 		GameObject tip = Find("buyttip");
 		if (Live(tip))
 			panels.Add("buy tip (window " + gm.whichSkillWindowToShow + ")");
-		foreach (string n in new[] { "buydiamondpanel", "tippaneluseRMBchoose", "enddroppanel", "ulHUD" })
+		foreach (string n in new[] { "buydiamondpanel", "tippaneluseRMBchoose", "enddroppanel" })
 			if (Live(Find(n)))
 				panels.Add(n);
+		if (Live(mc.ulHUD))
+			panels.Add("ulHUD (UpBtn sprite " + mc.upB.GetComponentInChildren<UISprite>().spriteName + ")");
 		if (Live(mc.pictureshow))
 			panels.Add("intro card (" + mc.pictureshowImage.spriteName + ")");
 		if (Live(mc.timeD))
