@@ -8,10 +8,12 @@ using Xunit;
 
 /// <summary>
 /// Each test starts as a fresh run of the game: a clean scene, clean saves and the scripts' static
-/// state as at start-up.
+/// state as at start-up. What the host prints is kept; a script error printed there fails the test.
 /// </summary>
-public abstract class SceneTest
+public abstract class SceneTest : IDisposable
 {
+	protected StringWriter printed = new StringWriter();
+
 	static readonly string prefsPath = Path.Combine(Path.GetTempPath(), "towerdefence-tests-" + Environment.ProcessId + ".txt");
 
 	protected SceneTest()
@@ -19,6 +21,12 @@ public abstract class SceneTest
 		Restart();
 		PlayerPrefs.DeleteAll();
 		UnityEngine.Random.InitState(1);
+		Host.output = printed;
+	}
+
+	public void Dispose()
+	{
+		Assert.DoesNotContain("error in", printed.ToString());
 	}
 
 	/// <summary>
@@ -26,7 +34,7 @@ public abstract class SceneTest
 	/// </summary>
 	protected static void Restart()
 	{
-		Engine.Reset();
+		Host.Reset();
 		foreach (Type type in typeof(cMainController).Assembly.GetTypes())
 		{
 			if (type.IsGenericTypeDefinition)
