@@ -2,6 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The money skill: one item adds 200 to the stage's money.
+/// While the tutorial's panel is up (gameController.isYDING stays set after it), a click only
+/// tells the tutorial through isClick.
 /// </summary>
 public class cAddMoneyBtn : MonoBehaviour
 {
@@ -16,7 +18,7 @@ public class cAddMoneyBtn : MonoBehaviour
 
 	void OnClick ()
 	{
-		if (gameController.isYDING)
+		if (gameController.isYDING && gameController.ydPanel.activeSelf)
 		{
 			isClick = true;
 			return;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The bomb skill: one item kills every enemy on the field.
+/// While the tutorial's panel is up (gameController.isYDING stays set after it), a click only
+/// tells the tutorial through isClick.
 /// </summary>
 public class cAtomBtn : MonoBehaviour
 {
@@ -14,7 +16,7 @@ public class cAtomBtn : MonoBehaviour
 
 	void OnClick ()
 	{
-		if (gameController.isYDING)
+		if (gameController.isYDING && gameController.ydPanel.activeSelf)
 		{
 			isClick = true;
 			return;

@@ -39,6 +39,7 @@ public class cCreatureBase : MonoBehaviour
 	public int state;
 
 	float fStaticTime;
+	float fNormalSpeed;
 
 	/// <summary>
 	/// The lane tag, as cMainController or cTowerPos writes it into CreatureData.
@@ -142,10 +143,20 @@ public class cCreatureBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Freezes or frees the creature; a freeze ends by itself after cStaticTime.
+	/// Freezes or frees the creature: a frozen one has no speed. A freeze ends by itself after
+	/// cStaticTime.
 	/// </summary>
 	public virtual void onStatic (bool pauseStatus)
 	{
+		if (pauseStatus && !bFrozen)
+		{
+			fNormalSpeed = speed;
+			speed = 0f;
+		}
+		else if (!pauseStatus && bFrozen)
+		{
+			speed = fNormalSpeed;
+		}
 		bFrozen = pauseStatus;
 		fStaticTime = pauseStatus ? cStaticTime : 0f;
 	}

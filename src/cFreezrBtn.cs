@@ -2,6 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The freeze skill: one item holds every enemy on the field still for cCreatureBase.cStaticTime.
+/// While the tutorial's panel is up (gameController.isYDING stays set after it), a click only
+/// tells the tutorial through isClick.
 /// </summary>
 public class cFreezrBtn : MonoBehaviour
 {
@@ -15,7 +17,7 @@ public class cFreezrBtn : MonoBehaviour
 
 	void OnClick ()
 	{
-		if (gameController.isYDING)
+		if (gameController.isYDING && gameController.ydPanel.activeSelf)
 		{
 			isClick = true;
 			return;

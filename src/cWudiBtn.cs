@@ -2,6 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The shield skill: one item keeps the towers from taking damage for wudiTime seconds.
+/// While the tutorial's panel is up (gameController.isYDING stays set after it), a click only
+/// tells the tutorial through isClick.
 /// </summary>
 public class cWudiBtn : MonoBehaviour
 {
@@ -16,7 +18,7 @@ public class cWudiBtn : MonoBehaviour
 
 	void OnClick ()
 	{
-		if (gameController.isYDING)
+		if (gameController.isYDING && gameController.ydPanel.activeSelf)
 		{
 			isClick = true;
 			return;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -12,6 +13,7 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
+	static Dictionary<FieldInfo, object> startValues;
 	protected StringWriter printed = new StringWriter();
 
 	static readonly string prefsPath = Path.Combine(Path.GetTempPath(), "towerdefence-tests-" + Environment.ProcessId + ".txt");
@@ -35,17 +37,22 @@ public abstract class SceneTest : IDisposable
 	protected static void Restart()
 	{
 		Host.Reset();
-		foreach (Type type in typeof(cMainController).Assembly.GetTypes())
+		if (startValues == null)
 		{
-			if (type.IsGenericTypeDefinition)
-				continue;
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			startValues = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(cMainController).Assembly.GetTypes())
 			{
-				if (!field.IsLiteral && !field.IsInitOnly)
-					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!field.IsLiteral && !field.IsInitOnly && !type.IsGenericTypeDefinition)
+						startValues[field] = field.GetValue(null);
+				}
 			}
-			if (type.TypeInitializer != null)
-				type.TypeInitializer.Invoke(null, null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> start in startValues)
+		{
+			Array array = start.Value as Array;
+			start.Key.SetValue(null, array != null ? array.Clone() : start.Value);
 		}
 		PlayerPrefs.path = prefsPath;
 	}
