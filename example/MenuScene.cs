@@ -36,7 +36,9 @@ public static class MenuScene
 		// The shared tips panel (riseBtn, the factories and skillLockManger all use it).
 		GameObject tips = Make.Obj("tipsPanel", null, false);
 		GameObject baoyue = Make.Obj("baoyue", tips);
-		baoyue.AddComponent<UIPanel>();
+		// The monthly-pass hint waits above the panel, unseen, until tTipBaoyue slides it in.
+		baoyue.AddComponent<UIPanel>().alpha = 0f;
+		baoyue.transform.localPosition = new Vector3(0f, 171f, 0f);
 		UILabel baoyueLabel = baoyue.AddComponent<UILabel>();
 		tips.AddComponent<tTipBaoyue>().baoyue = baoyue;
 		GameObject labelStar = Make.Label("labelStar", tips, "Spend 20 diamonds on 10 stars?").gameObject;

@@ -87,7 +87,7 @@ public class cMainController : MonoBehaviour
 	/// <summary>
 	/// Static, so the tile list outlives this component and later stages reuse the same tiles
 	/// instead of building them again; DestroyMe only deactivates them, and StartGame turns them
-	/// back on.
+	/// back on, or builds them anew once they went with their scene.
 	/// </summary>
 	private static List<GameObject> poses ;
 	
@@ -254,7 +254,7 @@ public class cMainController : MonoBehaviour
 		// First run builds a 5 by 4 grid of tiles spaced brickSize apart, starting at x 6.649018,
 		// z 19.9011. For example, row i=2, column j=3 lands at x 6.649018 - 3*4.4 = -6.550982 and
 		// z 19.9011 - 2*4.4 = 11.1011.
-		if(poses == null)
+		if(poses == null || !poses[0])
 		{
             poses = new List<GameObject>();
             Vector3 tempPos = new Vector3(6.649018f, 0.1f, 19.9011f);

@@ -475,13 +475,28 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += dt;
 			Time.frameCount++;
-			inStep = true;
-			try
+			InFrame(delegate
 			{
 				StartPending();
 				foreach (Component c in components.ToArray())
 					if (c is MonoBehaviour && c.started && !c.destroyed && c.isOn)
 						Send(c, "Update");
+			});
+		}
+
+		/// <summary>Runs work as part of a frame (NGUI delivers a click from its camera's Update): what
+		/// it made starts, then what it destroyed goes, as at the end of a frame.</summary>
+		public static void InFrame(Action work)
+		{
+			if (inStep)
+			{
+				work();
+				return;
+			}
+			inStep = true;
+			try
+			{
+				work();
 				StartPending();
 			}
 			finally

@@ -133,7 +133,7 @@ public class UICamera : MonoBehaviour
 			hit |= c.enabled;
 		if (!hit)
 			return false;
-		go.SendMessage("OnClick");
+		Engine.InFrame(delegate { go.SendMessage("OnClick"); });
 		return true;
 	}
 }

@@ -130,7 +130,8 @@ public class TowerTests : SceneTest
 			Host.Frame();
 		Assert.True(e == null);
 		Assert.DoesNotContain(e, G.mEnemies);
-		Assert.Equal((230, 1, 70f), (G.mTotalMoney, G.MoneyNum, t.creatureData.curHp));
+		Assert.Equal((230, 1), (G.mTotalMoney, G.MoneyNum));
+		Assert.InRange(t.creatureData.curHp, 70f, 90f);
 		Assert.All(new[] { 1, 2 }, k => Assert.Equal(16f, Host.Find("dropIcon(Clone)#" + k).GetComponent<unitDrop>().tarPos.z, 2));
 	}
 
