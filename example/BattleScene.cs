@@ -105,6 +105,11 @@ public static class BattleScene
 		GameObject checkbox = Make.Obj("checkbox", buyttip);
 		GameObject buydiamondpanel = Make.Obj("buydiamondpanel", null, false);
 		Make.Label("buydiamondText", buydiamondpanel, "Diamond shop");
+		Make.Button("buydiamondClose", buydiamondpanel).AddComponent<CCommonBtn>().Click = delegate
+		{
+			buydiamondpanel.SetActive(false);
+			Time.timeScale = 1f;
+		};
 		GameObject payPanel = Make.Obj("tippaneluseRMBchoose", null, false);
 		GameObject payConfirm = Make.Button("payConfirm", payPanel);
 		GameObject payCancel = Make.Button("payCancel", payPanel);

@@ -24,14 +24,29 @@ public class SDKAgent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A paid purchase unlocks the factory that whichuseRMB names; unpaid changes nothing.
+	/// Any answer lets time run again (the buy tip paused it). A paid purchase grants what
+	/// whichuseRMB names: 10 items or 10 stars, as the same purchase for diamonds, or unlocks the
+	/// factory; unpaid grants nothing.
 	/// </summary>
 	void OnPayResult (string result)
 	{
+		Time.timeScale = 1f;
 		if (result != "paid")
 			return;
 		switch (GameManager.Instance.whichuseRMB)
 		{
+		case GameManager.whichUseRMB.Zhandou_ziyuanbao:
+			GameManager.Instance.MoneyNum += 10;
+			break;
+		case GameManager.whichUseRMB.Zhandou_wudi:
+			GameManager.Instance.WudiNum += 10;
+			break;
+		case GameManager.whichUseRMB.Zhandou_frezze:
+			GameManager.Instance.FreezeNum += 10;
+			break;
+		case GameManager.whichUseRMB.Zhandou_boom:
+			GameManager.Instance.BoomNum += 10;
+			break;
 		case GameManager.whichUseRMB.Keji_boom:
 			GameManager.Instance.buyKejiBoomUseRMBsucess = true;
 			break;
@@ -40,6 +55,9 @@ public class SDKAgent : MonoBehaviour
 			break;
 		case GameManager.whichUseRMB.Keji_wudi:
 			GameManager.Instance.buyKejiWudiUseRMBsucess = true;
+			break;
+		case GameManager.whichUseRMB.Keji_jinengxing:
+			GameManager.Instance.storedStarNum += 10;
 			break;
 		}
 	}

@@ -98,7 +98,8 @@ public class SkillTests : SceneTest
 		Assert.Equal((20, 10, 2), (G.diamond, G.BoomNum, G.FreezeNum));
 	}
 
-	// Case by price (20, bomb 100); even confirm opens the shop or pays through the SDK, unpaid grants nothing.
+	// Case by price (20, bomb 100); even confirm opens the shop or pays through the SDK: unpaid grants nothing
+	// and time runs again, the test's own paid answer grants the 10 items.
 	[Fact]
 	public void Buy_tip_case_follows_the_price_and_even_cases_grant_nothing()
 	{
@@ -124,7 +125,9 @@ public class SkillTests : SceneTest
 		Host.Click("WudiBtn");
 		Host.Click("buyConfirm");
 		Assert.Contains("Pay(001,False)", AndroidJavaObject.calls);
-		Assert.Equal((19, 0, 0), (G.diamond, G.MoneyNum, G.WudiNum));
+		Assert.Equal((19, 0, 0, 1f), (G.diamond, G.MoneyNum, G.WudiNum, Time.timeScale));
+		GameObject.Find("Globals").SendMessage("OnPayResult", "paid");
+		Assert.Equal((19, 0, 10), (G.diamond, G.MoneyNum, G.WudiNum));
 	}
 
 	// Freeze and shield: a second click while running does nothing; both end by themselves; the missile hits after.
