@@ -16,6 +16,19 @@ public class cTowerBase : cCreatureBase
 	public bool isPreGold;
 	public bool isClick = false;
 
+	/// <summary>
+	/// The technology bonuses, saved by the technology screen as whole percents, act on this tower:
+	/// its damage, time between shots, hit points and the cost of its upgrade.
+	/// </summary>
+	protected override void Start ()
+	{
+		creatureData.damage = creatureData.damage * (100 + GameDataManager.Instance().OnGetIntValue("AddedDamage")) / 100f;
+		attackSepTime = attackSepTime * 100f / (100 + GameDataManager.Instance().OnGetIntValue("AddedAttackSpeed"));
+		creatureData.curHp = creatureData.curHp * (100 + GameDataManager.Instance().OnGetIntValue("AddedLifeValue")) / 100f;
+		soldierData.levelUpCost = soldierData.levelUpCost * (100 - GameDataManager.Instance().OnGetIntValue("cuttedUpdataCost")) / 100;
+		base.Start();
+	}
+
 	void OnClick ()
 	{
 		cMainController gameController = FindObjectOfType<cMainController>();

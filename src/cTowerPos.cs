@@ -30,9 +30,11 @@ public class cTowerPos : MonoBehaviour
 		if (sel == null || !canSet || !isFree())
 			return;
 		SoldierData data = sel.towerPre.GetComponent<SoldierData>();
-		if (GameManager.Instance.mTotalMoney < data.buildCost)
+		// The technology's CuttedBuildCash lowers the cost by whole percents, rounded down.
+		int cost = data.buildCost * (100 - GameDataManager.Instance().OnGetIntValue("CuttedBuildCash")) / 100;
+		if (GameManager.Instance.mTotalMoney < cost)
 			return;
-		GameManager.Instance.mTotalMoney -= data.buildCost;
+		GameManager.Instance.mTotalMoney -= cost;
 		GameObject tower = Instantiate(sel.towerPre, transform.position, Quaternion.identity) as GameObject;
 		tower.GetComponent<CreatureData>().row = row;
 		AudioManager.Play2D(AudioManager.GSJZ);

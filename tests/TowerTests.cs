@@ -92,6 +92,22 @@ public class TowerTests : SceneTest
 	}
 
 	[Fact]
+	public void Saved_technology_bonuses_set_a_towers_cost_hit_points_hit_rate_and_upgrade_cost()
+	{
+		string[] keys = { "AddedDamage", "AddedAttackSpeed", "AddedLifeValue", "cuttedUpdataCost", "CuttedBuildCash" };
+		float[] bonus = { 10f, 25f, 5f, 5f, 10f };
+		for (int i = 0; i < 5; i++)
+			GameDataManager.Instance().OnSetValue(keys[i], bonus[i]);
+		Battle();
+		cCreatureBase t = Build(1, 1), e = Foe(0, 0, 12f);
+		e.onStatic(true);
+		Host.Wait(0.9f);
+		Assert.Equal((210, 105f, 38f, 95), (G.mTotalMoney, t.creatureData.curHp, e.creatureData.curHp, t.soldierData.levelUpCost));
+		Up("Tower01-1(Clone)");
+		Assert.Equal(115, G.mTotalMoney);
+	}
+
+	[Fact]
 	public void Gold_level_needs_60_diamonds_once_then_is_free_and_max_level_greys_UpBtn()
 	{
 		Battle();
