@@ -60,9 +60,7 @@ public static class MenuScene
 		// The technology screen.
 		GameObject tech = Make.Obj("technology");
 		GameObject rise = Make.Button("riseBtn", tech);
-		UIImageButton image = rise.AddComponent<UIImageButton>();
-		image.target = rise.AddComponent<UISprite>();
-		image.normalSprite = image.pressedSprite = "B_tisheng1";
+		rise.AddComponent<UIImageButton>().pressedSprite = "B_tisheng1";
 		tRiseTButton r = rise.AddComponent<tRiseTButton>();
 		r.shuxing = Make.Label("shuxing", tech);
 		r.wantedtechnologystar = Make.Label("wantedtechnologystar", tech);

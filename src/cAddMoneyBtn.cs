@@ -23,8 +23,6 @@ public class cAddMoneyBtn : MonoBehaviour
 			isClick = true;
 			return;
 		}
-		if (!CanHit)
-			return;
 		if (GameManager.Instance.MoneyNum > 0)
 		{
 			GameManager.Instance.MoneyNum--;

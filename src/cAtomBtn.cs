@@ -21,8 +21,6 @@ public class cAtomBtn : MonoBehaviour
 			isClick = true;
 			return;
 		}
-		if (!CanHit)
-			return;
 		if (GameManager.Instance.BoomNum > 0)
 		{
 			GameManager.Instance.BoomNum--;

@@ -8,16 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
-	public class HideInInspector : Attribute
-	{
-	}
-
 	public class Object
 	{
 		internal bool destroyed;
@@ -51,10 +41,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
-
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
 
 		public static void Destroy(Object obj)
 		{
@@ -93,22 +79,15 @@ namespace UnityEngine
 		internal bool inScene;
 		bool self = true;
 		public int layer;
-		public string tag = "Untagged";
 
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			inScene = true;
 			Engine.objects.Add(this);
 			transform = (Transform)AddRaw(typeof(Transform));
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		public GameObject gameObject => this;
@@ -167,14 +146,6 @@ namespace UnityEngine
 			return default;
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c))
-					return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();
@@ -184,35 +155,29 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-		public T GetComponentInChildren<T>(bool includeInactive)
+		public T GetComponentInChildren<T>()
 		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
+			T[] all = GetComponentsInChildren<T>();
 			return all.Length > 0 ? all[0] : default;
 		}
 
-		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> found = new List<T>();
-			Collect(this, includeInactive, found);
+			Collect(this, found);
 			return found.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+		static void Collect<T>(GameObject go, List<T> found)
 		{
-			if (!includeInactive && !go.activeInHierarchy)
+			if (!go.activeInHierarchy)
 				return;
 			foreach (Component c in go.components)
 				if (c is T t)
 					found.Add(t);
 			foreach (Transform child in go.transform.children)
-				Collect(child.gameObject, includeInactive, found);
+				Collect(child.gameObject, found);
 		}
-
-		public bool CompareTag(string tag) => this.tag == tag;
 
 		public static GameObject Find(string name)
 		{
@@ -221,6 +186,7 @@ namespace UnityEngine
 					return go;
 			return null;
 		}
+
 
 		public void SendMessage(string methodName) => Send(methodName, null, false);
 
@@ -258,12 +224,6 @@ namespace UnityEngine
 			set { gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
 		public bool active
 		{
 			get { return gameObject.activeSelf; }
@@ -276,16 +236,9 @@ namespace UnityEngine
 			set { }
 		}
 
-		public bool CompareTag(string tag) => gameObject.tag == tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -309,8 +262,6 @@ namespace UnityEngine
 			get { return on; }
 			set { on = value; }
 		}
-
-		public bool isActiveAndEnabled => on && gameObject.IsLive;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -330,11 +281,9 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -368,29 +317,13 @@ namespace UnityEngine
 			set { localRot = parentT == null ? value.normalized : (Quaternion.Inverse(parentT.rotation) * value.normalized).normalized; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
 		static Vector3 Inv(Vector3 s) => new Vector3(s.x == 0f ? 0f : 1f / s.x, s.y == 0f ? 0f : 1f / s.y, s.z == 0f ? 0f : 1f / s.z);
-
-		public Vector3 forward => rotation * Vector3.forward;
 
 		public Transform parent
 		{
 			get { return parentT; }
 			set { SetParent(value, true); }
 		}
-
-		public void SetParent(Transform newParent) => SetParent(newParent, true);
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
@@ -420,29 +353,9 @@ namespace UnityEngine
 
 		public Transform root => parentT == null ? this : parentT.root;
 
-		public int childCount => children.Count;
-
-		public Transform GetChild(int index) => children[index];
-
-		public Transform Find(string childName)
-		{
-			Transform t = this;
-			foreach (string part in childName.Split('/'))
-			{
-				t = t.children.Find(c => c.name == part);
-				if (t == null)
-					return null;
-			}
-			return t;
-		}
-
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
 		public void Translate(Vector3 v) => position += rotation * v;
 
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-
-		public void LookAt(Transform target) => LookAt(target.position);
 
 		public void LookAt(Vector3 worldPosition)
 		{
@@ -470,10 +383,8 @@ namespace UnityEngine
 
 		public static void Step(float dt)
 		{
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += dt;
 			Time.frameCount++;
 			InFrame(delegate
 			{
@@ -567,7 +478,7 @@ namespace UnityEngine
 			components.Clear();
 			pending.Clear();
 			inStep = false;
-			Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = 0f;
+			Time.deltaTime = Time.time = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			AudioSource.history.Clear();
@@ -726,7 +637,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(source.name);
 			go.layer = source.layer;
-			go.tag = source.tag;
 			go.activeSelf = source.activeSelf;
 			map[source] = go;
 			map[source.transform] = go.transform;
@@ -753,10 +663,8 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && Array.IndexOf(stubBases, t) < 0; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
-						continue;
 #pragma warning disable SYSLIB0050
-					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if (!f.IsPublic || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType))
 						continue;
 #pragma warning restore SYSLIB0050
 					f.SetValue(to, Remap(f.GetValue(from), map));

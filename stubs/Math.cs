@@ -16,22 +16,15 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0f)
-		{
-		}
-
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
-		public static Vector3 back => new Vector3(0f, 0f, -1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
 		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
-		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
@@ -53,17 +46,13 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize() => this = normalized;
-
-		public static Vector3 Normalize(Vector3 v) => v.normalized;
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 
-		internal static string F(float f) => f.ToString("F1", CultureInfo.InvariantCulture);
+		static string F(float f) => f.ToString("F1", CultureInfo.InvariantCulture);
 		public override string ToString() => "(" + F(x) + ", " + F(y) + ", " + F(z) + ")";
 	}
 
@@ -79,9 +68,7 @@ namespace UnityEngine
 			this.w = w;
 		}
 
-		public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
 		public static Vector4 one => new Vector4(1f, 1f, 1f, 1f);
-		public override string ToString() => "(" + Vector3.F(x) + ", " + Vector3.F(y) + ", " + Vector3.F(z) + ", " + Vector3.F(w) + ")";
 	}
 
 	public struct Color
@@ -96,23 +83,9 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
 		public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
-		public static implicit operator Vector4(Color c) => new Vector4(c.r, c.g, c.b, c.a);
-		public static bool operator ==(Color p, Color q) => p.r == q.r && p.g == q.g && p.b == q.b && p.a == q.a;
-		public static bool operator !=(Color p, Color q) => !(p == q);
-		public override bool Equals(object other) => other is Color c && this == c;
-		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-
-		public override string ToString() =>
-			string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	public struct Quaternion
@@ -143,11 +116,6 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-		public override bool Equals(object other) => other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
 		public Quaternion normalized
@@ -164,21 +132,6 @@ namespace UnityEngine
 			float n = Dot(q, q);
 			return n < 1e-20f ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
-
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
-			float half = angle * Mathf.Deg2Rad * 0.5f;
-			Vector3 n = axis.normalized * (float)Math.Sin(half);
-			return new Quaternion(n.x, n.y, n.z, (float)Math.Cos(half));
-		}
-
-		// Unity's order: rotate about z, then x, then y.
-		public static Quaternion Euler(float x, float y, float z) =>
-			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
 		// Left-handed basis: right = up x forward, up' = forward x right.
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -215,53 +168,16 @@ namespace UnityEngine
 			}
 			return q.normalized;
 		}
-
-		// Degrees in [0, 360), for the z-x-y order of Euler.
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				Quaternion q = normalized;
-				float m12 = 2f * (q.y * q.z - q.w * q.x);
-				float m02 = 2f * (q.x * q.z + q.w * q.y), m22 = 1f - 2f * (q.x * q.x + q.y * q.y);
-				float m10 = 2f * (q.x * q.y + q.w * q.z), m11 = 1f - 2f * (q.x * q.x + q.z * q.z);
-				float ex = (float)Math.Asin(Mathf.Clamp(-m12, -1f, 1f));
-				float ey = (float)Math.Atan2(m02, m22);
-				float ez = (float)Math.Atan2(m10, m11);
-				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
-			}
-		}
-
-		static float Deg(float radians)
-		{
-			float d = radians * Mathf.Rad2Deg % 360f;
-			return d < 0f ? d + 360f : d;
-		}
-
-		public override string ToString() =>
-			string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
-
 		public static float Min(float a, float b) => a < b ? a : b;
-		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
-		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int i) => Math.Abs(i);
-		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
-		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
+		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Floor(float f) => (float)Math.Floor(f);
-		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}
 
@@ -272,9 +188,5 @@ namespace UnityEngine
 		public static void InitState(int seed) => rng = new System.Random(seed);
 
 		public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
-
-		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-
-		public static float value => (float)rng.NextDouble();
 	}
 }

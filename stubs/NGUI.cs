@@ -114,11 +114,7 @@ public class TweenPosition : UITweener
 
 public class UIImageButton : MonoBehaviour
 {
-	public UISprite target;
-	public string normalSprite;
-	public string hoverSprite;
 	public string pressedSprite;
-	public string disabledSprite;
 }
 
 public class UICamera : MonoBehaviour
@@ -148,6 +144,4 @@ public static class NGUITools
 				return cam;
 		return null;
 	}
-
-	public static void SetActive(GameObject go, bool state) => go.SetActive(state);
 }

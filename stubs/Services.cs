@@ -12,10 +12,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 	}
@@ -26,7 +23,6 @@ namespace UnityEngine
 		public static TextWriter output;
 
 		public static void Log(object message) => output?.WriteLine(message);
-		public static void LogWarning(object message) => output?.WriteLine("Warning: " + message);
 		public static void LogError(object message) => output?.WriteLine("Error: " + message);
 	}
 
@@ -35,18 +31,6 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public float orthographicSize = 5f;
 		public float aspect = 16f / 9f;
-
-		/// <summary>The first active, enabled camera tagged "MainCamera", else null.</summary>
-		public static Camera main
-		{
-			get
-			{
-				foreach (Component c in Engine.components)
-					if (c is Camera cam && cam.isActiveAndEnabled && cam.CompareTag("MainCamera"))
-						return cam;
-				return null;
-			}
-		}
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
@@ -63,14 +47,14 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 		static string file;
 		static bool loaded;
 
 		/// <summary>The file the values live in; setting it loads from that file.</summary>
 		public static string path
 		{
-			get { return file ??= Environment.GetEnvironmentVariable("PLAYERPREFS_PATH") is string env && env != "" ? env : Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"); }
+			get { return file ??= Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"); }
 			set
 			{
 				file = value;
@@ -87,27 +71,16 @@ namespace UnityEngine
 			foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
 			{
 				string[] parts = line.Split('\t');
-				if (parts.Length != 3)
-					continue;
-				string key = Unescape(parts[1]), value = Unescape(parts[2]);
-				if (parts[0] == "i" && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i))
-					values[key] = i;
-				else if (parts[0] == "f" && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f))
-					values[key] = f;
-				else if (parts[0] == "s")
-					values[key] = value;
+				if (parts.Length == 3 && parts[0] == "s")
+					values[Unescape(parts[1])] = Unescape(parts[2]);
 			}
 		}
 
-		public static void Save()
+		static void Save()
 		{
 			StringBuilder text = new StringBuilder();
-			foreach (KeyValuePair<string, object> pair in values)
-			{
-				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-				text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
-			}
+			foreach (KeyValuePair<string, string> pair in values)
+				text.Append("s\t").Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
 			string dir = Path.GetDirectoryName(Path.GetFullPath(path));
 			if (dir != null)
 				Directory.CreateDirectory(dir);
@@ -132,38 +105,26 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		static T Get<T>(string key, T defaultValue)
+		public static string GetString(string key)
 		{
 			if (!loaded)
 				Load();
-			return values.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
+			return values.TryGetValue(key, out string v) ? v : "";
 		}
 
-		static void Set(string key, object value)
+		public static void SetString(string key, string value)
 		{
 			if (!loaded)
 				Load();
-			values[key] = value;
+			values[key] = value ?? "";
 			Save();
 		}
 
-		public static int GetInt(string key) => Get(key, 0);
-		public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-		public static float GetFloat(string key) => Get(key, 0f);
-		public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
-		public static string GetString(string key) => Get(key, "");
-		public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
-		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
-		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static bool HasKey(string key) => Get<object>(key, null) != null;
-
-		public static void DeleteKey(string key)
+		public static bool HasKey(string key)
 		{
 			if (!loaded)
 				Load();
-			if (values.Remove(key))
-				Save();
+			return values.ContainsKey(key);
 		}
 
 		public static void DeleteAll()
@@ -180,21 +141,13 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>Missing art and sound: a blank placeholder named path (a GameObject comes back as a prefab).</summary>
+		/// <summary>Missing sound: a blank placeholder named path.</summary>
 		public static T Load<T>(string path) where T : Object
 		{
-			if (typeof(T) == typeof(GameObject) || typeof(Component).IsAssignableFrom(typeof(T)))
-			{
-				GameObject go = new GameObject(path);
-				Engine.MakePrefab(go);
-				return typeof(T) == typeof(GameObject) ? (T)(Object)go : (T)(Object)go.AddComponent(typeof(T));
-			}
 			T asset = (T)Activator.CreateInstance(typeof(T), true);
 			asset.name = path;
 			return asset;
 		}
-
-		public static Object Load(string path) => Load<Object>(path);
 	}
 
 	public static class AudioListener
@@ -209,12 +162,10 @@ namespace UnityEngine
 
 		public AudioClip clip;
 		public bool loop;
-		public bool mute;
-		public float volume = 1f;
 
 		public bool isPlaying { get; private set; }
 
-		bool Audible => AudioListener.volume > 0f && !mute;
+		bool Audible => AudioListener.volume > 0f;
 
 		public void Play()
 		{
@@ -222,8 +173,6 @@ namespace UnityEngine
 			if (Audible && clip != null)
 				history.Add(clip.name);
 		}
-
-		public void Stop() => isPlaying = false;
 
 		public void PlayOneShot(AudioClip oneShot)
 		{
@@ -235,12 +184,11 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName;
-		public static bool isPlaying = true;
 
 		public static void LoadLevel(string name) => loadedLevelName = name;
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		/// <summary>Every Call, as "methodName(arg1,arg2,...)".</summary>
 		public static List<string> calls = new List<string>();
@@ -261,16 +209,6 @@ namespace UnityEngine
 			calls.Add(methodName + "(" + string.Join(",", parts) + ")");
 			if (methodName == "Pay" && receiver != null)
 				GameObject.Find(receiver)?.SendMessage("OnPayResult", "unpaid");
-		}
-
-		public T Call<T>(string methodName, params object[] args)
-		{
-			Call(methodName, args);
-			return default;
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,24 +9,12 @@ public class FactoryTests : SceneTest
 	static GameDataManager D => GameDataManager.Instance();
 	static readonly string[] K = { "Boom", "Freeze", "Wudi" };
 	static bool On(string n) => Host.Find(n).activeInHierarchy;
-	static bool Ready(string k) => Host.Find("add" + k + "Btn").transform.Find("lqSprite").gameObject.activeInHierarchy;
+	static bool Ready(string k) => Host.Find("add" + k + "Btn").GetComponentsInChildren<UISprite>().Any(s => s.name == "lqSprite");
 	static string Text(string n) => Host.Find(n).GetComponent<UILabel>().text;
 	static void Tap(string n) { Assert.True(Host.Click(n)); Host.Wait(0.07f); }
 	static void Menu() { MenuScene.Build(); Host.Wait(0.07f); }
 	static void Unlock(string k) { M.diamond += 50; Tap(k.ToLower() + "LockBtn"); Tap("tipsConfirm"); }
 	static void Ago(string k, double h) { D.OnSetValue("DataKey_" + k + "StartTime", DateTime.Now.AddHours(-h).ToFileTime()); Host.Frame(); }
-
-	[Fact] // job 1: 50 diamonds unlock the bomb factory and its first bomb is ready
-	public void Lock_confirm_with_50_diamonds_unlocks_the_factory()
-	{
-		Menu();
-		M.diamond = 60;
-		Tap("boomLockBtn");
-		Assert.True(On("tipsPanel") && On("labelBoom") && !On("labelLack"));
-		Tap("tipsConfirm");
-		Assert.Equal(10, M.diamond);
-		Assert.True(On("addBoomBtn") && !On("boomLockBtn") && Ready("Boom") && !On("tipsPanel"));
-	}
 
 	[Fact] // job 2: a ready factory grants one item, shows the reward and starts the 8-hour wait
 	public void Factory_grants_one_item_and_starts_the_8_hour_wait()

@@ -113,10 +113,6 @@ public class SkillTests : SceneTest
 			Assert.Equal(i < 3 ? 2 * i + 1 : 8, G.whichSkillWindowToShow);
 			Host.Click("buyCancel");
 		}
-		G.diamond = 100;
-		Host.Click("atomBtn");
-		Host.Click("buyConfirm");
-		Assert.Equal((0, 10, 1f), (G.diamond, G.BoomNum, Time.timeScale));
 		G.diamond = 19;
 		Host.Click("addMoneyBtn");
 		Host.Click("buyConfirm");

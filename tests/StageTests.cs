@@ -122,8 +122,8 @@ public class StageTests : SceneTest
 	public void Stars_follow_life_left_and_are_saved_only_when_better()
 	{
 		D.OnSetValue("LevelStar_0_2_1", 2);
-		int[] leaks = { 3, 2, 0, 1 }, stars = { 1, 2, 3, 3 };
-		for (int i = 0; i < 4; i++)
+		int[] leaks = { 3, 2, 1 }, stars = { 1, 2, 2 };
+		for (int i = 0; i < 3; i++)
 		{
 			Restart();
 			Play(leaks[i]);

@@ -4,7 +4,7 @@ using Xunit;
 
 public class TowerTests : SceneTest
 {
-	// SceneTest.Restart nulls statics but TypeInitializer.Invoke does not re-run initializers on .NET 10; restore the two used here.
+	// Towers on stage 2 at difficulty 1 (no intro card): building, upgrading and selling, gold levels, fights and technology.
 
 	static GameManager G => GameManager.Instance;
 	static cMainController Mc => Object.FindObjectOfType<cMainController>();
