@@ -187,7 +187,6 @@ namespace UnityEngine
 			return null;
 		}
 
-
 		public void SendMessage(string methodName) => Send(methodName, null, false);
 
 		public void SendMessage(string methodName, object value) => Send(methodName, value, true);
@@ -661,10 +660,10 @@ namespace UnityEngine
 		{
 			to.IsEnabled = from.IsEnabled;
 			for (Type t = from.GetType(); t != null && Array.IndexOf(stubBases, t) < 0; t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public))
 				{
 #pragma warning disable SYSLIB0050
-					if (!f.IsPublic || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType))
 						continue;
 #pragma warning restore SYSLIB0050
 					f.SetValue(to, Remap(f.GetValue(from), map));
