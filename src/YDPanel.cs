@@ -24,6 +24,8 @@ public class YDPanel : MonoBehaviour {
 		switch(step)
 		{
 		case 1:
+			spriteU.SetActive(true);
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=true;
 
 			spriteU.GetComponent<UISprite>().spriteName="1-1-1";
@@ -33,6 +35,8 @@ public class YDPanel : MonoBehaviour {
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.735f,0.12f,1);
 			break;
 		case 2:
+			spriteU.SetActive(true);
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=true;
 
 			spriteU.GetComponent<UISprite>().spriteName="2-1-1";
@@ -42,6 +46,8 @@ public class YDPanel : MonoBehaviour {
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.735f,0.12f,1);
 			break;
 		case 3:
+			spriteU.SetActive(true);
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=true;
 		    // Steps 3 and 4 change spriteU's scale and nothing puts it back, so any step shown
 		    // after them keeps the smaller size.
@@ -53,6 +59,8 @@ public class YDPanel : MonoBehaviour {
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.735f,0.12f,1);
 			break;
 		case 4:
+			spriteU.SetActive(true);
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=true;
 			spriteU.GetComponent<UISprite>().transform.localScale=new Vector3(0.48f,0.0925f,1);
 
@@ -60,36 +68,40 @@ public class YDPanel : MonoBehaviour {
 			spriteD.GetComponent<UISprite>().spriteName="4-1-2";
 			break;
 		case 5:
-			// Step 5 turns off the whole GameObjects, and no case here turns them back on. Steps
-			// 6–10 only change the sprites.
+			// Step 5 turns off the whole GameObjects; the other steps turn back on those they show.
 			spriteU.SetActive(false);
 			spriteD.SetActive(false);
 			break;
 		case 6:
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=false;
 			spriteD.GetComponent<UISprite>().transform.localPosition=new Vector3(0,-0.2f,-0.01f);
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.68f,0.2f,1);
 			spriteD.GetComponent<UISprite>().spriteName="5-1-2";
 			break;
 		case 7:
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=false;
 			spriteD.GetComponent<UISprite>().transform.localPosition=new Vector3(0,-0.2f,-0.01f);
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.68f,0.2f,1);
 			spriteD.GetComponent<UISprite>().spriteName="5-1-3";
 			break;
 		case 8:
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=false;
 			spriteD.GetComponent<UISprite>().transform.localPosition=new Vector3(0,-0.2f,-0.01f);
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.68f,0.2f,1);
 			spriteD.GetComponent<UISprite>().spriteName="5-1-4";
 			break;
 		case 9:
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=false;
 			spriteD.GetComponent<UISprite>().transform.localPosition=new Vector3(0,-0.2f,-0.01f);
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.68f,0.2f,1);
 			spriteD.GetComponent<UISprite>().spriteName="5-1-5";
 			break;
 		case 10:
+			spriteD.SetActive(true);
 			spriteU.GetComponent<UISprite>().enabled=false;
 			spriteD.GetComponent<UISprite>().transform.localPosition=new Vector3(0,-0.2f,-0.01f);
 			spriteD.GetComponent<UISprite>().transform.localScale=new Vector3(0.68f,0.2f,1);

@@ -11,12 +11,13 @@ public class soundBtn : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Writes the current isDown to storage on start, so the stored sound setting always matches
-	/// this button's state when the scene loads.
+	/// Reads the stored sound setting on start and applies it, so this button, its icon and the
+	/// audio match the saved choice when the scene loads.
 	/// </summary>
 	private void Start()
 	{
-		GameDataManager.Instance().OnSetValue<bool>("DataKey_Sounds", this.isDown);
+		this.isDown = GameDataManager.Instance().OnGetBoolValue("DataKey_Sounds");
+		AudioManager.Mute(this.isDown);
 	}
 
 	private void OnClick()

@@ -57,6 +57,7 @@ public class tTipBaoyue : MonoBehaviour {
 		// Starts 171 units up on every enable, so each showing slides in from the same place.
 		ori.y = 171; 
 		baoyue.transform.localPosition=ori;
+		offsetall=0;
 
 		if(GameManager.Instance.showBaoyue>0)
 		{

@@ -14,9 +14,11 @@ public class unitDrop : MonoBehaviour
 
 	void Start ()
 	{
-		// Without a target there is nothing to follow, so the object removes itself.
+		// Without a target there is nothing to follow, so the object removes itself, and Update
+		// does not run for the rest of this frame.
 		if (target == null) 
 		{ 
+			enabled = false;
 			Destroy(gameObject); 
 			return;
 		}

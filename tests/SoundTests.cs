@@ -6,7 +6,7 @@ public class SoundTests : SceneTest
 	static string Icon => Host.Find("soundBtn").GetComponent<UISprite>().spriteName;
 	static bool Saved => GameDataManager.Instance().OnGetBoolValue("DataKey_Sounds");
 
-	// Job 1: the sound button saves its state, mutes (an effect is not heard) and unmutes, and the icon follows.
+	// Job 1: the sound button saves its state, mutes (an effect is not heard) and unmutes, and the icon follows; the next load keeps it.
 	[Fact]
 	public void Sound_button_toggles_saved_state_mute_and_icon()
 	{
@@ -25,6 +25,12 @@ public class SoundTests : SceneTest
 		Host.Frame();
 		Assert.Equal((false, 1f, "B_sound1"), (Saved, AudioListener.volume, Icon));
 		Assert.Equal(new[] { "ZYY", "DL" }, AudioSource.history);
+		// A saved mute holds through the next load.
+		Host.Click("soundBtn");
+		Restart();
+		MenuScene.Build();
+		Host.Frame();
+		Assert.Equal((true, 0f, "B_sound0"), (Saved, AudioListener.volume, Icon));
 	}
 
 	// Job 2: settings opens the sound panel, menu music ZYY, battle music ZDYY.
