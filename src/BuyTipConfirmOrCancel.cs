@@ -22,10 +22,6 @@ public class BuyTipConfirmOrCancel : MonoBehaviour
 
 	public SDKAgent sdkAgent;
 
-	public BuyTipConfirmOrCancel()
-	{
-	}
-
 	private void ConfirmBtnUseRMBchoose()
 	{
 		Debug.Log(GameManager.Instance.curPayMode);

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class CBossTwoLine : cBossBase
 {
-	public CBossTwoLine()
-	{
-	}
-
 	protected override void Start()
 	{
 		base.Start();

@@ -8,12 +8,7 @@ public class CDelayDestroy : MonoBehaviour
 {
 	private float deltaTime;
 
-	public float delaySecond;
-
-	public CDelayDestroy()
-	{
-		this.delaySecond = 1.5f;
-	}
+	public float delaySecond = 1.5f;
 
 	private void Start()
 	{

@@ -5,10 +5,6 @@ public class TimerTypeManager
 {
     private Dictionary<ETimerType, bool> m_dTimerState = new Dictionary<ETimerType, bool>();
 
-    public TimerTypeManager()
-    {
-    }
-
     static TimerTypeManager s_instance = null;
 
     public static TimerTypeManager Instance

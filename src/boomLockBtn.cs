@@ -22,10 +22,6 @@ public class boomLockBtn : MonoBehaviour
 
 	public UILabel labelusdRMB;
 
-	public boomLockBtn()
-	{
-	}
-
 	/// <summary>
 	/// Does nothing once the boom factory is bought; otherwise fills the shared tips panel for one
 	/// of three cases and tells skillLockManger which skill is pending.

@@ -4,10 +4,6 @@ using UnityEngine;
 
 public class cEnemyBase : cCreatureBase
 {
-	public cEnemyBase()
-	{
-	}
-
 	/// <summary>
 	/// Picks the nearest tower in the same row that is ahead in +z, within attackDistance bricks
 	/// and attackable; for example, with a 2-unit brick and distance 3, only towers under 6 units

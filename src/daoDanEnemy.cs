@@ -8,10 +8,6 @@ public class daoDanEnemy : cEnemyBase
 
 	private Vector3 tarPos;
 
-	public daoDanEnemy()
-	{
-	}
-
 	/// <summary>
 	/// Same target search as the base but without firing or the pause check; Update calls it only
 	/// while not paused.

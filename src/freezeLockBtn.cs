@@ -22,10 +22,6 @@ public class freezeLockBtn : MonoBehaviour
 
 	public UILabel labelusdRMB;
 
-	public freezeLockBtn()
-	{
-	}
-
 	/// <summary>
 	/// Does nothing once the freeze factory is bought; otherwise fills the shared tips panel for one
 	/// of three cases and tells skillLockManger which skill is pending.

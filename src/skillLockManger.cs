@@ -39,10 +39,6 @@ public class skillLockManger : MonoBehaviour
 	/// </summary>
 	public static skillLockManger.ESkillType eCurType = skillLockManger.ESkillType.INVALID;
 
-	public skillLockManger()
-	{
-	}
-
 	private void Start()
 	{
 		// Confirm starts with no handler; Update assigns one once a lock button has set eCurType,

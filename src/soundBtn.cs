@@ -6,10 +6,6 @@ public class soundBtn : MonoBehaviour
 
 	internal bool isDown;
 
-	public soundBtn()
-	{
-	}
-
 	/// <summary>
 	/// Reads the stored sound setting on start and applies it, so this button, its icon and the
 	/// audio match the saved choice when the scene loads.

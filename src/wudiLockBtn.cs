@@ -22,10 +22,6 @@ public class wudiLockBtn : MonoBehaviour
 
 	public UILabel labelusdRMB;
 
-	public wudiLockBtn()
-	{
-	}
-
 	/// <summary>
 	/// Does nothing once the wudi factory is bought; otherwise fills the shared tips panel for one
 	/// of three cases and tells skillLockManger which skill is pending.
