@@ -66,7 +66,7 @@ public class UpBtn : MonoBehaviour {
 
 					Transform parent = this.transform.parent;
 
-					GameObject clone = Instantiate(parent.GetComponent<UpLevelHUD>().upPS, Globals.mDataCenter.ClickButton.transform.position, parent.GetComponent<UpLevelHUD>().upPS.transform.rotation) as GameObject;
+					Instantiate(parent.GetComponent<UpLevelHUD>().upPS, Globals.mDataCenter.ClickButton.transform.position, parent.GetComponent<UpLevelHUD>().upPS.transform.rotation);
 
 					AudioManager.Play2D(AudioManager.GSJZ);
 					

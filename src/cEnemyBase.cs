@@ -78,11 +78,11 @@ public class cEnemyBase : cCreatureBase
 			{
 				// Air deaths spawn the effect at height 4; ground ones keep the prefab's own
 				// height.
-				GameObject deathEffect = UnityEngine.Object.Instantiate(this.deathParticle, new Vector3(base.transform.position.x, 4f, base.transform.position.z), this.deathParticle.transform.rotation) as GameObject;
+				UnityEngine.Object.Instantiate(this.deathParticle, new Vector3(base.transform.position.x, 4f, base.transform.position.z), this.deathParticle.transform.rotation);
 			}
 			else
 			{
-				GameObject deathEffect = UnityEngine.Object.Instantiate(this.deathParticle, new Vector3(base.transform.position.x, this.deathParticle.transform.position.y, base.transform.position.z), this.deathParticle.transform.rotation) as GameObject;
+				UnityEngine.Object.Instantiate(this.deathParticle, new Vector3(base.transform.position.x, this.deathParticle.transform.position.y, base.transform.position.z), this.deathParticle.transform.rotation);
 			}
 		}
 		if (this.enemyData.drop != null)
@@ -121,7 +121,7 @@ public class cEnemyBase : cCreatureBase
 		if (base.transform.position.z > 30f)
 		{
 			GameManager.Instance.DestroyOneEnemy(this);
-			GameManager.Instance.life += -1;
+			GameManager.Instance.life--;
 		}
 	}
 

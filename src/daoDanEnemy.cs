@@ -115,7 +115,7 @@ public class daoDanEnemy : cEnemyBase
 		if (base.transform.position.z > 30f)
 		{
 			GameManager.Instance.DestroyOneEnemy(this);
-			GameManager.Instance.life += -1;
+			GameManager.Instance.life--;
 		}
 	}
 

@@ -276,7 +276,7 @@ public class skillLockManger : MonoBehaviour
 		}
 		// A factory counts as unlocked if bought permanently or if any monthly time remains; these
 		// visibility updates run every frame.
-		if (GameDataManager.Instance().OnGetBoolValue("DataKey_FreezeIsBuy") || GameManager.Instance.OnCheckBaoyueLastSecond(GameManager.EBaoyueType.FactoryFreeze) > (long)0)
+		if (GameDataManager.Instance().OnGetBoolValue("DataKey_FreezeIsBuy") || GameManager.Instance.OnCheckBaoyueLastSecond(GameManager.EBaoyueType.FactoryFreeze) > 0)
 		{
 			this.addFreezeB.SetActive(true);
 			this.freezeLockB.SetActive(false);
@@ -286,7 +286,7 @@ public class skillLockManger : MonoBehaviour
 			this.addFreezeB.SetActive(false);
 			this.freezeLockB.SetActive(true);
 		}
-		if (GameDataManager.Instance().OnGetBoolValue("DataKey_BoomIsBuy") || GameManager.Instance.OnCheckBaoyueLastSecond(GameManager.EBaoyueType.FactoryBoom) > (long)0)
+		if (GameDataManager.Instance().OnGetBoolValue("DataKey_BoomIsBuy") || GameManager.Instance.OnCheckBaoyueLastSecond(GameManager.EBaoyueType.FactoryBoom) > 0)
 		{
 			this.addBoomB.SetActive(true);
 			this.boomLockB.SetActive(false);
@@ -296,7 +296,7 @@ public class skillLockManger : MonoBehaviour
 			this.addBoomB.SetActive(false);
 			this.boomLockB.SetActive(true);
 		}
-		if (GameDataManager.Instance().OnGetBoolValue("DataKey_WudiIsBuy") || GameManager.Instance.OnCheckBaoyueLastSecond(GameManager.EBaoyueType.FactoryWudi) > (long)0)
+		if (GameDataManager.Instance().OnGetBoolValue("DataKey_WudiIsBuy") || GameManager.Instance.OnCheckBaoyueLastSecond(GameManager.EBaoyueType.FactoryWudi) > 0)
 		{
 			this.addWudiB.SetActive(true);
 			this.wudiLockB.SetActive(false);
