@@ -44,7 +44,7 @@ public class BuyTipConfirmOrCancel : MonoBehaviour
 	/// Same as ConfirmBtnUseRMBchoose but buys item "002"; showPanel binds it only for the boom
 	/// purchase.
 	/// </summary>
-	private void ConfirmBtnUseRMBchoose1()
+	private void ConfirmBtnUseRMBchooseBoom()
 	{
 		Debug.Log(GameManager.Instance.curPayMode);
 		this.tippaneluseRMBchoose.SetActive(false);
@@ -297,11 +297,11 @@ public class BuyTipConfirmOrCancel : MonoBehaviour
 		}
 		else if (!this.confirmUseRMBchoose.GetComponent<CCommonBtn>())
 		{
-			this.confirmUseRMBchoose.AddComponent<CCommonBtn>().Click = new CCommonBtn.ClickDelegate(this.ConfirmBtnUseRMBchoose1);
+			this.confirmUseRMBchoose.AddComponent<CCommonBtn>().Click = new CCommonBtn.ClickDelegate(this.ConfirmBtnUseRMBchooseBoom);
 		}
 		else
 		{
-			this.confirmUseRMBchoose.GetComponent<CCommonBtn>().Click = new CCommonBtn.ClickDelegate(this.ConfirmBtnUseRMBchoose1);
+			this.confirmUseRMBchoose.GetComponent<CCommonBtn>().Click = new CCommonBtn.ClickDelegate(this.ConfirmBtnUseRMBchooseBoom);
 		}
 		if (!this.cancelUseRMBchoose.GetComponent<CCommonBtn>())
 		{

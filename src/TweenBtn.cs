@@ -42,7 +42,7 @@ public class TweenBtn : MonoBehaviour
     Vector3 initPosB;
     Vector3 initPosC;
     Vector3 initPosD;
-    int k;
+    int shakeSide;
 
     void Start()
     {
@@ -62,7 +62,7 @@ public class TweenBtn : MonoBehaviour
         culAlpha = false;
         AddShake = Vector3.zero;
         shakeX = 2f;
-        k = 1;
+        shakeSide = 1;
 
         moneySprite = AddMoneyBtn.GetComponent<cAddMoneyBtn>().AddMonBG.GetComponent<UISprite>();
         atomSprite = AtomBtn.GetComponent<cAtomBtn>().AtomBG.GetComponent<UISprite>();
@@ -147,13 +147,13 @@ public class TweenBtn : MonoBehaviour
 
     public void ShakePlus()
     {
-            // k flips every frame, so the plus sign jumps from side to side of its rest position
-            // each frame.
-            k*=-1;
+            // shakeSide flips every frame, so the plus sign jumps from side to side of its rest
+            // position each frame.
+            shakeSide*=-1;
             shakeX -= Time.deltaTime*2;
             // At shakeX 2 the offset is 0.4 * 2 * 0.01 = 0.008 units, shrinking to 0 over 1 s
             // before shakeX resets to 2.
-            AddShake = new Vector3(0.4f,0,0) * shakeX * 0.01f * k;
+            AddShake = new Vector3(0.4f,0,0) * shakeX * 0.01f * shakeSide;
             if(shakeX<=0)
             {
                 shakeX=2;

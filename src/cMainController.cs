@@ -465,7 +465,7 @@ public class cMainController : MonoBehaviour
             fTime += Time.deltaTime;
             Time.timeScale = 1.0f;
 
-            if (fTime > 1.0f)
+            if (fTime > cWaitSecond)
             {
                 isStarted = true;
                StartGame();

@@ -109,11 +109,11 @@ public class tTechnologyController
 		// A saved level of 0 is treated like a fresh start at level5.
 		if(curLevel==0)
 		{curLevel=5;}
-		string levelStr1 = "level"+curLevel;
-		Debug.Log("devuser........"+levelStr1);
+		string levelName = "level"+curLevel;
+		Debug.Log("devuser........"+levelName);
 		// The level object is found by name in the scene. "level" + 7 gives "level7". The
 		// constructor needs that object to exist when GetInstance is first called.
-		curLevelOBJ = GameObject.Find(levelStr1);
+		curLevelOBJ = GameObject.Find(levelName);
 		Debug.Log("devuser!!!!"+curLevelOBJ.name);
 		wantedTechnologyStar = curLevelOBJ.GetComponent<tProperty>().wantedTechnologyStar;
 		curTec = curLevelOBJ.GetComponent<tProperty>().curTec;
