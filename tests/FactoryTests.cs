@@ -16,7 +16,7 @@ public class FactoryTests : SceneTest
 	static void Unlock(string k) { M.diamond += 50; Tap(k.ToLower() + "LockBtn"); Tap("tipsConfirm"); }
 	static void Ago(string k, double h) { D.OnSetValue("DataKey_" + k + "StartTime", DateTime.Now.AddHours(-h).ToFileTime()); Host.Frame(); }
 
-	[Fact] // job 2: a ready factory grants one item, shows the reward and starts the 8-hour wait
+	[Fact] // a ready factory grants one item, shows the reward and starts the 8-hour wait
 	public void Factory_grants_one_item_and_starts_the_8_hour_wait()
 	{
 		Menu();
@@ -27,7 +27,7 @@ public class FactoryTests : SceneTest
 		Assert.Equal("冷却中8小时", Text("freezeFactoryLabel"));
 	}
 
-	[Fact] // job 3: the pass hint slides in after a lock click only in the Dikang build; nothing grants a pass
+	[Fact] // the pass hint slides in after a lock click only in the Dikang build; nothing grants a pass
 	public void Pass_hint_slides_in_only_in_the_Dikang_build()
 	{
 		Menu();
@@ -50,7 +50,7 @@ public class FactoryTests : SceneTest
 			Assert.Equal(0, M.OnCheckBaoyueLastSecond(t));
 	}
 
-	[Fact] // job 4: unlock, start time and count are there in the next run
+	[Fact] // unlock, start time and count are there in the next run
 	public void Unlocks_start_times_and_counts_stay_for_the_next_run()
 	{
 		Menu();

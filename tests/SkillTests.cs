@@ -19,7 +19,7 @@ public class SkillTests : SceneTest
 		return G.mTowers.Single();
 	}
 
-	// Job 1: money +200, freeze holds enemies, bomb kills and pays, shield blocks the missile's hit.
+	// Money +200, freeze holds enemies, bomb kills and pays, shield blocks the missile's hit.
 	[Fact]
 	public void Skill_with_items_spends_one_for_its_effect()
 	{
@@ -48,7 +48,7 @@ public class SkillTests : SceneTest
 		Assert.Equal(100f, t.creatureData.curHp);
 	}
 
-	// Job 2: no items: blinking plus sign; the click opens the tip by the balance and pauses; cancel and odd confirm.
+	// No items: blinking plus sign; the click opens the tip by the balance and pauses; cancel and odd confirm.
 	[Fact]
 	public void Skill_without_items_blinks_and_opens_the_buy_tip()
 	{
@@ -69,7 +69,7 @@ public class SkillTests : SceneTest
 		Assert.False(Host.Find("plusa").activeSelf);
 	}
 
-	// Job 3: viewPoint toggles the time scale between 1 and 2.
+	// viewPoint toggles the time scale between 1 and 2.
 	[Fact]
 	public void Speed_up_toggles_normal_and_double_speed()
 	{
@@ -81,7 +81,7 @@ public class SkillTests : SceneTest
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// Job 4: diamonds and item counts bought and spent are there in the next run.
+	// Diamonds and item counts bought and spent are there in the next run.
 	[Fact]
 	public void Holdings_are_there_again_in_the_next_run()
 	{

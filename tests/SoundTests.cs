@@ -6,7 +6,7 @@ public class SoundTests : SceneTest
 	static string Icon => Host.Find("soundBtn").GetComponent<UISprite>().spriteName;
 	static bool Saved => GameDataManager.Instance().OnGetBoolValue("DataKey_Sounds");
 
-	// Job 1: the sound button saves its state, mutes (an effect is not heard) and unmutes, and the icon follows; the next load keeps it.
+	// The sound button saves its state, mutes (an effect is not heard) and unmutes, and the icon follows; the next load keeps it.
 	[Fact]
 	public void Sound_button_toggles_saved_state_mute_and_icon()
 	{
@@ -33,7 +33,7 @@ public class SoundTests : SceneTest
 		Assert.Equal((true, 0f, "B_sound0"), (Saved, AudioListener.volume, Icon));
 	}
 
-	// Job 2: settings opens the sound panel, menu music ZYY, battle music ZDYY.
+	// Settings opens the sound panel, menu music ZYY, battle music ZDYY.
 	[Fact]
 	public void Settings_opens_sound_panel_and_scenes_play_their_music()
 	{

@@ -26,7 +26,7 @@ public class StageTests : SceneTest
 		}
 	}
 
-	// Job 1: stage money and life, 5x4 tiles with lane rows, chained groups, the card, then countdown, then the first spawn.
+	// Stage money and life, 5x4 tiles with lane rows, chained groups, the card, then countdown, then the first spawn.
 	[Fact]
 	public void Stage_starts_with_its_money_life_tiles_groups_card_and_countdown()
 	{
@@ -51,7 +51,7 @@ public class StageTests : SceneTest
 		Assert.Equal(20, Engine.Objects.Count(o => o.name == "brick(Clone)"));
 	}
 
-	// Job 2: an enemy walks +z; past z 30 it is removed, costs one life and pays nothing.
+	// An enemy walks +z; past z 30 it is removed, costs one life and pays nothing.
 	[Fact]
 	public void Enemy_walks_forward_and_a_leak_past_z30_costs_one_life_without_reward()
 	{
@@ -70,7 +70,7 @@ public class StageTests : SceneTest
 		Assert.Equal((4, 300), (G.life, G.mTotalMoney));
 	}
 
-	// Job 3: a won stage moves on, saves 3 stars, unlocks the next, opens ResultPanel; a second run finds them; againBtn opens ResultPanel.
+	// A won stage moves on, saves 3 stars, unlocks the next, opens ResultPanel; a second run finds them; againBtn opens ResultPanel.
 	[Fact]
 	public void Won_stage_saves_stars_unlocks_next_and_opens_result_panel()
 	{
@@ -89,7 +89,7 @@ public class StageTests : SceneTest
 		Assert.Equal(("S_ZhuJieMian01", "ResultPanel"), (Application.loadedLevelName, UIManager.globalCurPanelName));
 	}
 
-	// Job 4: a NormalType pause freezes the countdown, walking, spawning and CDelayDestroy, which counts play time only.
+	// A NormalType pause freezes the countdown, walking, spawning and CDelayDestroy, which counts play time only.
 	[Fact]
 	public void Pause_stops_moves_spawns_countdown_and_delayed_destroys()
 	{

@@ -13,7 +13,7 @@ public class TechnologyTests : SceneTest
 	static void Menu() { MenuScene.Build(); Host.Frame(); }
 	static int[] Saved() => System.Array.ConvertAll(Bonus, D.OnGetIntValue);
 
-	[Fact] // job 1: the first visit seeds level 5, 9 stars, no bonuses and shows the guide once
+	[Fact] // the first visit seeds level 5, 9 stars, no bonuses and shows the guide once
 	public void First_visit_seeds_level5_and_9_stars_and_shows_the_guide_once()
 	{
 		Menu();
@@ -27,7 +27,7 @@ public class TechnologyTests : SceneTest
 		Assert.False(On("kejiGuide"));
 	}
 
-	[Fact] // job 2: an upgrade takes the price, sets all six bonuses at level5, saves, plays the effect, then answers again
+	[Fact] // an upgrade takes the price, sets all six bonuses at level5, saves, plays the effect, then answers again
 	public void Upgrade_takes_the_star_price_sets_the_bonus_and_plays_the_effect()
 	{
 		Menu();
@@ -51,7 +51,7 @@ public class TechnologyTests : SceneTest
 		Assert.Equal(new[] { 10, 5, 5, 5, 5, 5 }, Saved());
 	}
 
-	[Fact] // job 3: through the levels to the top; there a click shows the max-level message and changes nothing
+	[Fact] // through the levels to the top; there a click shows the max-level message and changes nothing
 	public void Top_level_shows_the_max_level_message_and_changes_nothing()
 	{
 		Menu();
@@ -73,7 +73,7 @@ public class TechnologyTests : SceneTest
 		Assert.Equal(new[] { 10, 5, 10, 5, 5, 10 }, Saved());
 	}
 
-	[Fact] // job 4: too few stars opens the tip; confirm with 20 diamonds buys 10 stars
+	[Fact] // too few stars opens the tip; confirm with 20 diamonds buys 10 stars
 	public void Too_few_stars_tip_sells_10_stars_for_20_diamonds()
 	{
 		Menu();

@@ -62,7 +62,7 @@ public class TutorialTests : SceneTest
 		Assert.False(Mc.ydPanel.activeSelf);
 	}
 
-	// Job 1: a guided run of battle 1 that follows the hand through every step, then wins.
+	// A guided run of battle 1 that follows the hand through every step, then wins.
 	[Fact]
 	public void Guided_run_follows_every_step_and_the_stage_plays_on()
 	{
@@ -82,7 +82,7 @@ public class TutorialTests : SceneTest
 		Assert.Equal((m + 200, 0), (G.mTotalMoney, G.MoneyNum));
 	}
 
-	// Job 2: skip hides the hints; once the tips rise past y 1.5 all controls and tiles answer and enemies come.
+	// Skip hides the hints; once the tips rise past y 1.5 all controls and tiles answer and enemies come.
 	[Fact]
 	public void Skip_cancels_the_tutorial_once_the_tips_rise()
 	{
@@ -100,7 +100,7 @@ public class TutorialTests : SceneTest
 		Assert.NotEmpty(G.mEnemies);
 	}
 
-	// Job 3: stage 2 (intro card) and difficulty 1 on stage 1 start normally with no tutorial.
+	// Stage 2 (intro card) and difficulty 1 on stage 1 start normally with no tutorial.
 	[Fact]
 	public void Other_stages_and_difficulties_have_no_tutorial()
 	{
